@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class StageMusic : MonoBehaviour
+{
+
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+
+    }
+}
