@@ -728,6 +728,8 @@ public class LevelManager : MonoBehaviour {
 	public void AllStopEnemies() {
 		foreach (GameObject obj in listEnemies) {
 			Enemy ene = obj.GetComponent<Enemy> ();
+			// Lanterns are in the list too, and have no Enemy.
+			if (ene != null) ene.StopMove ();
 		}
 	}
 }

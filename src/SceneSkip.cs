@@ -15,7 +15,7 @@ public class SceneSkip : MonoBehaviour
 
     public void toStart()
     {
-
+        SceneManager.LoadScene("Start");
     }
 
     // Update is called once per frame
