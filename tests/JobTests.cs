@@ -193,21 +193,10 @@ public class JobTests
 	{
 		Begin("Stage1");
 		Do("wait 0.1");
-		TimeManager time = Get<TimeManager>();
 		TapAt(0, -3.5f);
 		Until(() => Find("GameOverText").activeSelf);
-		float timeLeft = time.timeLeft;
-		Vector3[] enemies = EnemyPositions();
-		Assert.False(Bgm.isPlaying);
-		Assert.False(Find("Player").activeSelf);
-		Assert.False(Find("UIParts").activeSelf);
-		Assert.False(Get<GameOverWindow>().resultUIParts.activeSelf);
-		Do("wait 1.1");
-		Assert.Contains("[sound] GAMEOVER", Output.ToString());
+		AssertTheGameEnded(Get<GameOverWindow>().resultUIParts, "GAMEOVER");
 		Assert.Equal(1, Find("GameOverText").GetComponent<CanvasRenderer>().alpha);
-		Assert.True(Get<GameOverWindow>().resultUIParts.activeSelf);
-		Assert.Equal(timeLeft, time.timeLeft);
-		Assert.Equal(enemies, EnemyPositions());
 	}
 
 	[Fact]
@@ -217,7 +206,7 @@ public class JobTests
 		Do("wait 0.1");
 		GameManager game = Get<GameManager>();
 		GameObject player = Find("Player"), dark = Find("DarkArea");
-		LanternController lantern = Engine.Objects.Select(o => o.GetComponent<LanternController>()).First(l => l != null);
+		LanternController lantern = Get<LanternController>();
 		TapAt(-4, 2.5f);
 		Until(() => game.litCount == 1);
 		Assert.True(On(lantern, "isIgnite"));
@@ -242,17 +231,7 @@ public class JobTests
 	{
 		Begin("Stage1");
 		ClearStage1();
-		TimeManager time = Get<TimeManager>();
-		float timeLeft = time.timeLeft;
-		Vector3[] enemies = EnemyPositions();
-		Assert.False(Bgm.isPlaying);
-		Assert.False(Find("Player").activeSelf);
-		Assert.False(Find("UIParts").activeSelf);
-		Assert.Contains("[sound] LL02_Clear", Output.ToString());
-		Do("wait 1.1");
-		Assert.True(Get<GameClearWindow>().resultUIParts.activeSelf);
-		Assert.Equal(timeLeft, time.timeLeft);
-		Assert.Equal(enemies, EnemyPositions());
+		AssertTheGameEnded(Get<GameClearWindow>().resultUIParts, "LL02_Clear");
 	}
 
 	[Fact]

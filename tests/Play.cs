@@ -54,6 +54,23 @@ static class Play
 		}
 	}
 
+	// What game over and clear share: the music, candle and UI are gone, the window plays its sound
+	// and shows its buttons after its fade, and time and enemies stay stopped.
+	public static void AssertTheGameEnded(GameObject resultUIParts, string sound)
+	{
+		float timeLeft = Get<TimeManager>().timeLeft;
+		Vector3[] enemies = EnemyPositions();
+		Assert.False(Bgm.isPlaying);
+		Assert.False(Find("Player").activeSelf);
+		Assert.False(Find("UIParts").activeSelf);
+		Assert.False(resultUIParts.activeSelf);
+		Do("wait 1.1");
+		Assert.Contains("[sound] " + sound, Output.ToString());
+		Assert.True(resultUIParts.activeSelf);
+		Assert.Equal(timeLeft, Get<TimeManager>().timeLeft);
+		Assert.Equal(enemies, EnemyPositions());
+	}
+
 	// Stage1's two lanterns, by the path that passes no enemy.
 	public static void ClearStage1()
 	{
