@@ -122,7 +122,7 @@ namespace UnityEngine
 			else r.due = Time.time + (r.body.Current is WaitForSeconds w ? w.seconds : 0);
 		}
 
-		// Overlaps of the active boxes: triggers get Enter, Stay and Exit, solid pairs CollisionEnter.
+		// Overlaps of the active boxes: triggers get Enter, Stay and Exit, solid pairs CollisionEnter, and a solid box pushes a Rigidbody2D out.
 		static void Physics()
 		{
 			var boxes = components.OfType<BoxCollider2D>().Where(c => c.gameObject.activeInHierarchy).ToList();
@@ -135,7 +135,8 @@ namespace UnityEngine
 					now.Add((a, b));
 					bool trigger = a.isTrigger || b.isTrigger, begun = !contacts.Contains((a, b));
 					if (trigger) Pair(a, b, begun ? "OnTriggerEnter2D" : "OnTriggerStay2D");
-					else if (begun)
+					else Push(a, b);
+					if (!trigger && begun)
 					{
 						Send(a.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = b.gameObject });
 						Send(b.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = a.gameObject });
@@ -144,6 +145,20 @@ namespace UnityEngine
 			foreach (var (a, b) in contacts)
 				if (!now.Contains((a, b)) && (a.isTrigger || b.isTrigger)) Pair(a, b, "OnTriggerExit2D");
 			contacts = now;
+		}
+
+		// A solid box keeps out an object with a Rigidbody2D: it moves back along the axis of the smaller overlap.
+		static void Push(BoxCollider2D a, BoxCollider2D b)
+		{
+			bool bodyA = a.GetComponent<Rigidbody2D>() != null;
+			if (bodyA == (b.GetComponent<Rigidbody2D>() != null)) return;
+			if (!bodyA) (a, b) = (b, a);
+			Vector3 p = a.transform.position;
+			float dx = p.x + a.offset.x - b.transform.position.x - b.offset.x, dy = p.y + a.offset.y - b.transform.position.y - b.offset.y;
+			float ox = (a.size.x + b.size.x) / 2 - Math.Abs(dx), oy = (a.size.y + b.size.y) / 2 - Math.Abs(dy);
+			if (ox < oy) p.x += Math.Sign(dx) * ox;
+			else p.y += Math.Sign(dy) * oy;
+			a.transform.position = p;
 		}
 
 		static void Pair(BoxCollider2D a, BoxCollider2D b, string message)

@@ -148,8 +148,10 @@ public class JobTests
 
 		TapAt(10, 0);
 		Do("wait 4");
-		Assert.InRange(player.transform.position.x, 6.1f, 6.2f);
+		Assert.InRange(player.transform.position.x, 6.09f, 6.2f);
 		Assert.False(On(player.transform, "isRight"));
+		Do("hold 900 320 3");
+		Assert.InRange(player.transform.position.x, 6.09f, 6.2f);
 		Assert.Equal(player.transform.position.x, Camera.main.transform.position.x);
 		Assert.Equal(player.transform.position.x, Find("DarkArea").transform.position.x);
 	}
