@@ -131,13 +131,15 @@ namespace UnityEngine
 				for (int j = i + 1; j < boxes.Count; j++)
 				{
 					BoxCollider2D a = boxes[i], b = boxes[j];
-					if (!Overlap(a, b)) continue;
+					var (_, _, ox, oy) = Depth(a, b);
+					if (ox <= 0 || oy <= 0) continue;
 					now.Add((a, b));
 					bool trigger = a.isTrigger || b.isTrigger, begun = !contacts.Contains((a, b));
 					if (trigger) Pair(a, b, begun ? "OnTriggerEnter2D" : "OnTriggerStay2D");
-					else Push(a, b);
-					if (!trigger && begun)
+					else
 					{
+						Push(a, b);
+						if (!begun) continue;
 						Send(a.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = b.gameObject });
 						Send(b.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = a.gameObject });
 					}
@@ -153,9 +155,8 @@ namespace UnityEngine
 			bool bodyA = a.GetComponent<Rigidbody2D>() != null;
 			if (bodyA == (b.GetComponent<Rigidbody2D>() != null)) return;
 			if (!bodyA) (a, b) = (b, a);
+			var (dx, dy, ox, oy) = Depth(a, b);
 			Vector3 p = a.transform.position;
-			float dx = p.x + a.offset.x - b.transform.position.x - b.offset.x, dy = p.y + a.offset.y - b.transform.position.y - b.offset.y;
-			float ox = (a.size.x + b.size.x) / 2 - Math.Abs(dx), oy = (a.size.y + b.size.y) / 2 - Math.Abs(dy);
 			if (ox < oy) p.x += Math.Sign(dx) * ox;
 			else p.y += Math.Sign(dy) * oy;
 			a.transform.position = p;
@@ -167,11 +168,12 @@ namespace UnityEngine
 			Send(b.gameObject, message, a);
 		}
 
-		static bool Overlap(BoxCollider2D a, BoxCollider2D b)
+		// a's centre less b's, and how far the boxes reach into each other on each axis.
+		static (float dx, float dy, float ox, float oy) Depth(BoxCollider2D a, BoxCollider2D b)
 		{
 			Vector3 pa = a.transform.position, pb = b.transform.position;
-			return Math.Abs(pa.x + a.offset.x - pb.x - b.offset.x) < (a.size.x + b.size.x) / 2
-				&& Math.Abs(pa.y + a.offset.y - pb.y - b.offset.y) < (a.size.y + b.size.y) / 2;
+			float dx = pa.x + a.offset.x - pb.x - b.offset.x, dy = pa.y + a.offset.y - pb.y - b.offset.y;
+			return (dx, dy, (a.size.x + b.size.x) / 2 - Math.Abs(dx), (a.size.y + b.size.y) / 2 - Math.Abs(dy));
 		}
 
 		// A message to every script on an active object that has it; none is no error.
