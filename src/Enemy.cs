@@ -89,10 +89,10 @@ public class Enemy : MonoBehaviour
         }
         else if (eState == State.Pursue)
         {
-            targetPos = pursueTarget.transform.localPosition;
+            targetPos = pursueTarget.transform.position;
             transform.position = Vector3.MoveTowards(transform.position, targetPos, MoveSpeed * Time.deltaTime);
 
-            Vector3 testVect = transform.localPosition - targetPos;
+            Vector3 testVect = transform.position - targetPos;
 
             if (eType == EnemyType.CLOCK)
             {
@@ -135,6 +135,7 @@ public class Enemy : MonoBehaviour
             {
                 eState = State.Wander;
                 anchorPoint = transform.position;
+                MakeTargetPos();
             }
         }
     }

@@ -66,7 +66,7 @@ public class Player : MonoBehaviour {
         candleAnim = GetComponent<Animator>();
         fireAnim = GetComponent<Animator>();
         //プレイヤーの目的地を現在地に初期化
-        targetPoint = transform.localPosition;
+        targetPoint = transform.position;
 
         // エネミーサイト(追跡エネミー)をキャンドルと同じ親の子オブジェクトにする
         enemyScan.transform.SetParent(this.gameObject.transform.parent);
@@ -97,8 +97,8 @@ public class Player : MonoBehaviour {
             targetPoint = Camera.main.ScreenToWorldPoint(mousePos);
 
             // x座標とy座標の偏差の絶対値を求める
-            float diffPointX = targetPoint.x - this.gameObject.transform.localPosition.x;
-            float diffPointY = targetPoint.y - this.gameObject.transform.localPosition.y;
+            float diffPointX = targetPoint.x - this.gameObject.transform.position.x;
+            float diffPointY = targetPoint.y - this.gameObject.transform.position.y;
             // The larger offset picks the facing; for an offset of (3, -1) it is RIGHT. A tie goes
             // to the vertical branch.
             float diffPointAbsoluteX = Mathf.Abs(diffPointX);
@@ -206,7 +206,7 @@ public class Player : MonoBehaviour {
         {
             // Within 0.5 on the facing axis counts as arrived and stops the walk animation; Update
             // keeps moving him to the exact point.
-            float diffPointAbsoluteX = Mathf.Abs(targetPoint.x - this.gameObject.transform.localPosition.x);
+            float diffPointAbsoluteX = Mathf.Abs(targetPoint.x - this.gameObject.transform.position.x);
             if (diffPointAbsoluteX < 0.5f)
             {
                 dirX = 0;
@@ -218,7 +218,7 @@ public class Player : MonoBehaviour {
         // プレイヤーが目的地に着いたらアニメーションを止める
         if (moveDirection == MoveDirection.UP || moveDirection == MoveDirection.DOWN)
         {
-            float diffPointAbsoluteY = Mathf.Abs(targetPoint.y - this.gameObject.transform.localPosition.y);
+            float diffPointAbsoluteY = Mathf.Abs(targetPoint.y - this.gameObject.transform.position.y);
             if (diffPointAbsoluteY < 0.5f)
             {
                 dirX = 0;
