@@ -5,7 +5,7 @@ public class FadeSkipScene : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		StartCoroutine("GotoTitle");
+		StartCoroutine("GotoLogo");
 		AudioPlayer.PlayBgm("Sounds/BGM/LL03_Ending");
 	}
 	
@@ -17,7 +17,7 @@ public class FadeSkipScene : MonoBehaviour {
 	/// <summary>
 	/// After 35 seconds the ending music stops and the Logo scene loads.
 	/// </summary>
-	IEnumerator GotoTitle(){
+	IEnumerator GotoLogo(){
 		
 		yield return new WaitForSeconds(35.0F);
 		AudioPlayer.StopBgm();

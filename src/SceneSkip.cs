@@ -47,10 +47,10 @@ public class SceneSkip : MonoBehaviour
     public void toSelect()
     {
         transitionAnime.SetBool("click", true);
-        StartCoroutine("GotoTitle2");
+        StartCoroutine("GotoSelect");
     }
 
-    IEnumerator GotoTitle2()
+    IEnumerator GotoSelect()
     {
         // The 1.7 s wait lets the transition animation play before the scene changes. The stage
         // loaders below use the same delay.
@@ -61,10 +61,10 @@ public class SceneSkip : MonoBehaviour
     public void toStage()
     {
         transitionAnime.SetBool("click", true);
-        StartCoroutine("GotoTitle3");
+        StartCoroutine("GotoStage1");
     }
 
-    IEnumerator GotoTitle3()
+    IEnumerator GotoStage1()
     {
         yield return new WaitForSeconds(1.7f);
         SceneManager.LoadScene("Stage1");
