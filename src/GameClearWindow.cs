@@ -24,7 +24,6 @@ public class GameClearWindow : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		var sprite = GetComponent<SpriteRenderer> ();
 		gameManager = Singleton<GameManager>.Instance;
 		AudioPlayer.PlaySe("Sounds/BGM/LL02_Clear");
 		// Alpha fades linearly from its current value to 1 over fadeTime. The result UI appears

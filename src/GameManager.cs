@@ -60,10 +60,6 @@ public class GameManager : Singleton<GameManager>
         audioSource.Play();
         // Each lit lantern widens the dark area to 7 over one second.
         darkArea.transform.DOScale(new Vector3(7f, 7f, -1.96f), 1f);
-        if (litCount > 0)
-        {
-            UIController ui =  GetComponent<UIController>();          
-        }
         // Equality means clear fires once, on the lantern that reaches the goal exactly.
         if (litCount == CREAR_LIT_NUM)
         {

@@ -25,7 +25,6 @@ public class GameOverWindow : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		var sprite = GetComponent<SpriteRenderer> ();
 		gameManager = Singleton<GameManager>.Instance;
 		AudioPlayer.PlaySe("Sounds/BGM/GAMEOVER");
 		// Alpha fades linearly to 1 over fadeTime. The result UI is shown only when the fade ends.

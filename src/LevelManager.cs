@@ -686,10 +686,6 @@ public class LevelManager : MonoBehaviour {
 		// exist, or Camera.main is null.
 		Vector3 leftbottom = Camera.main.ViewportToWorldPoint (Vector3.zero);	/* 左下の座標を取得（ワールド座標に直す） */
 		Sprite enemySprite = GetMultiSprite ("tile3","tile3_0");
-		Sprite vaseSprite = GetMultiSprite ("vase_chase","vase_chase_0");
-		
-		Sprite bookSprite = GetMultiSprite ("book_chase","book_chase_0");
-		Sprite lanternSprite = GetMultiSprite ("lantern_ignite","lantern_ignite_0");
 		// The full sprite width is used as the cell pitch. Half of it is added so the position is
 		// the cell centre, not its edge.
 		float spHalfW = enemySprite.bounds.size.x;
@@ -704,10 +700,6 @@ public class LevelManager : MonoBehaviour {
 		// Viewport (1,1) is the top-right corner, and only its y is used here.
 		Vector3 leftbottom = Camera.main.ViewportToWorldPoint (Vector3.one);	/* 右上の座標を取得（ワールド座標に直す） */
 		Sprite enemySprite = GetMultiSprite ("tile3","tile3_0");
-		Sprite vaseSprite = GetMultiSprite ("vase_chase","vase_chase_0");
-		
-		Sprite bookSprite = GetMultiSprite ("book_chase","book_chase_0");		
-		Sprite lanternSprite = GetMultiSprite ("lantern_ignite","lantern_ignite_0");
 		// The sprite's width is also used for the row height, so cells come out square whatever
 		// the sprite's height is.
 		float spHalfH = enemySprite.bounds.size.x;
