@@ -31,8 +31,7 @@ public class LevelManager : MonoBehaviour {
 
 		/// <summary>
 		/// The underscore walls mirror the plain walls 60 IDs higher, so OUTWALL 12 pairs with
-		/// _OUTWALL 72 and TOPWALL 22 with _TOPWALL 62. The wall switch writes these cases as
-		/// _OUTWALL plus an offset, so changing _OUTWALL moves all twelve of them.
+		/// _OUTWALL 72 and TOPWALL 22 with _TOPWALL 62.
 		/// </summary>
 		_OUTWALL = 72,
 		_T_L_WALL = 64,
@@ -415,96 +414,84 @@ public class LevelManager : MonoBehaviour {
 					_outwallobj.transform.parent = level.transform;
 					break;
 
-				// _OUTWALL-1 is 71, the _LEFTWALL ID.
-				case (int)ChipType._OUTWALL-1:
+				case (int)ChipType._LEFTWALL:
 					Debug.Log ("type =  " + type);
 					Vector3 _outwallPos2 = new Vector3 (GetChipX (x), GetChipY (y), -1);
 					GameObject _outwallobj2 = (GameObject)Instantiate (_leftwallPrefab, _outwallPos2, Quaternion.identity);
 					_outwallobj2.transform.parent = level.transform;
 					break;
 
-				// _OUTWALL+1 is 73, the _RIGHTWALL ID.
-				case (int)ChipType._OUTWALL+1:
+				case (int)ChipType._RIGHTWALL:
 					Debug.Log ("type =  " + type);
 					Vector3 _outwallPos3 = new Vector3 (GetChipX (x), GetChipY (y), -1);
 					GameObject _outwallobj3 = (GameObject)Instantiate (_rightwallPrefab, _outwallPos3, Quaternion.identity);
 					_outwallobj3.transform.parent = level.transform;
 					break;
 
-				// _OUTWALL-10 is 62, the _TOPWALL ID.
-				case (int)ChipType._OUTWALL-10:
+				case (int)ChipType._TOPWALL:
 					Debug.Log ("type =  " + type);
 					Vector3 _outwallPos4 = new Vector3 (GetChipX (x), GetChipY (y), -1);
 					GameObject _outwallobj4 = (GameObject)Instantiate (_topwallPrefab, _outwallPos4, Quaternion.identity);
 					_outwallobj4.transform.parent = level.transform;
 					break;
 
-				// _OUTWALL+10 is 82, the _BOTTOMWALL ID.
-				case (int)ChipType._OUTWALL+10:
+				case (int)ChipType._BOTTOMWALL:
 					Debug.Log ("type =  " + type);
 					Vector3 _outwallPos5 = new Vector3 (GetChipX (x), GetChipY (y), -1);
 					GameObject _outwallobj5 = (GameObject)Instantiate (_bottomwallPrefab, _outwallPos5, Quaternion.identity);
 					_outwallobj5.transform.parent = level.transform;
 					break;
 
-				// _OUTWALL-8 is 64, the _T_L_WALL ID.
-				case (int)ChipType._OUTWALL-8:
+				case (int)ChipType._T_L_WALL:
 					Debug.Log ("type =  " + type);
 					Vector3 _outwallPos6 = new Vector3 (GetChipX (x), GetChipY (y), -1);
 					GameObject _outwallobj6 = (GameObject)Instantiate (_t_l_wallPrefab, _outwallPos6, Quaternion.identity);
 					_outwallobj6.transform.parent = level.transform;
 					break;
 
-				// _OUTWALL-7 is 65, the _T_R_WALL ID.
-				case (int)ChipType._OUTWALL-7:
+				case (int)ChipType._T_R_WALL:
 					Debug.Log ("type =  " + type);
 					Vector3 _outwallPos7 = new Vector3 (GetChipX (x), GetChipY (y), -1);
 					GameObject _outwallobj7 = (GameObject)Instantiate (_t_r_wallPrefab, _outwallPos7, Quaternion.identity);
 					_outwallobj7.transform.parent = level.transform;
 					break;
 
-				// _OUTWALL+3 is 75, the _B_R_WALL ID.
-				case (int)ChipType._OUTWALL+3:
+				case (int)ChipType._B_R_WALL:
 					Debug.Log ("type =  " + type);
 					Vector3 _outwallPos8 = new Vector3 (GetChipX (x), GetChipY (y), -1);
 					GameObject _outwallobj8 = (GameObject)Instantiate (_b_r_wallPrefab, _outwallPos8, Quaternion.identity);
 					_outwallobj8.transform.parent = level.transform;
 					break;
 
-				// _OUTWALL+2 is 74, the _B_L_WALL ID.
-				case (int)ChipType._OUTWALL+2:
+				case (int)ChipType._B_L_WALL:
 					Debug.Log ("type =  " + type);
 					Vector3 _outwallPos9 = new Vector3 (GetChipX (x), GetChipY (y), -1);
 					GameObject _outwallobj9 = (GameObject)Instantiate (_b_l_wallPrefab, _outwallPos9, Quaternion.identity);
 					_outwallobj9.transform.parent = level.transform;
 					break;
 
-				// _OUTWALL-11 is 61, the _T_L_WALL2 ID.
-				case (int)ChipType._OUTWALL-11:
+				case (int)ChipType._T_L_WALL2:
 					Debug.Log ("type =  " + type);
 					Vector3 _outwallPos10 = new Vector3 (GetChipX (x), GetChipY (y), -1);
 					GameObject _outwallobj10 = (GameObject)Instantiate (_t_l_wallPrefab2, _outwallPos10, Quaternion.identity);
 					_outwallobj10.transform.parent = level.transform;
 					break;
 
-				// _OUTWALL-9 is 63, the _T_R_WALL2 ID.
-				case (int)ChipType._OUTWALL-9:
+				case (int)ChipType._T_R_WALL2:
 					Debug.Log ("type =  " + type);
 					Vector3 _outwallPos11 = new Vector3 (GetChipX (x), GetChipY (y), -1);
 					GameObject _outwallobj11 = (GameObject)Instantiate (_t_r_wallPrefab2, _outwallPos11, Quaternion.identity);
 					_outwallobj11.transform.parent = level.transform;
 					break;
 
-				// _OUTWALL+11 is 83, the _B_R_WALL2 ID.
-				case (int)ChipType._OUTWALL+11:
+				case (int)ChipType._B_R_WALL2:
 					Debug.Log ("type =  " + type);
 					Vector3 _outwallPos12 = new Vector3 (GetChipX (x), GetChipY (y), -1);
 					GameObject _outwallobj12 = (GameObject)Instantiate (_b_r_wallPrefab2, _outwallPos12, Quaternion.identity);
 					_outwallobj12.transform.parent = level.transform;
 					break;
 
-				// _OUTWALL+9 is 81, the _B_L_WALL2 ID.
-				case (int)ChipType._OUTWALL+9:
+				case (int)ChipType._B_L_WALL2:
 					Debug.Log ("type =  " + type);
 					Vector3 _outwallPos13 = new Vector3 (GetChipX (x), GetChipY (y), -1);
 					GameObject _outwallobj13 = (GameObject)Instantiate (_b_l_wallPrefab2, _outwallPos13, Quaternion.identity);
