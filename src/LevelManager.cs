@@ -504,102 +504,102 @@ public class LevelManager : MonoBehaviour {
 				/* テーブル */
 				case (int)ChipType.B_L_TABLE:
 					Debug.Log ("type =  " + type);
-					Vector3 outwallPos14 = new Vector3 (GetChipX (x), GetChipY (y), -1);
-					GameObject outwallobj14 = (GameObject)Instantiate (b_l_tabelePrefab, outwallPos14, Quaternion.identity);
-					outwallobj14.transform.parent = level.transform;
+					Vector3 tablePos = new Vector3 (GetChipX (x), GetChipY (y), -1);
+					GameObject tableobj = (GameObject)Instantiate (b_l_tabelePrefab, tablePos, Quaternion.identity);
+					tableobj.transform.parent = level.transform;
 					break;
 
 				case (int)ChipType.B_R_TABLE:
 					Debug.Log ("type =  " + type);
-					Vector3 outwallPos15 = new Vector3 (GetChipX (x), GetChipY (y), -1);
-					GameObject outwallobj15 = (GameObject)Instantiate (b_r_tabelePrefab, outwallPos15, Quaternion.identity);
-					outwallobj15.transform.parent = level.transform;
+					Vector3 tablePos2 = new Vector3 (GetChipX (x), GetChipY (y), -1);
+					GameObject tableobj2 = (GameObject)Instantiate (b_r_tabelePrefab, tablePos2, Quaternion.identity);
+					tableobj2.transform.parent = level.transform;
 					break;
 
 				case (int)ChipType.BOTTOMTABLE:
 					Debug.Log ("type =  " + type);
-					Vector3 outwallPos16 = new Vector3 (GetChipX (x), GetChipY (y), -1);
-					GameObject outwallobj16 = (GameObject)Instantiate (bottomtabelePrefab, outwallPos16, Quaternion.identity);
-					outwallobj16.transform.parent = level.transform;
+					Vector3 tablePos3 = new Vector3 (GetChipX (x), GetChipY (y), -1);
+					GameObject tableobj3 = (GameObject)Instantiate (bottomtabelePrefab, tablePos3, Quaternion.identity);
+					tableobj3.transform.parent = level.transform;
 					break;
 
 			
 				case (int)ChipType.T_L_TABLE:
 					Debug.Log ("type =  " + type);
-					Vector3 outwallPos19 = new Vector3 (GetChipX (x), GetChipY(y), -1);
-					GameObject outwallobj19 = (GameObject)Instantiate (t_l_tabelePrefab, outwallPos19, Quaternion.identity);
-					outwallobj19.transform.parent = level.transform;
+					Vector3 tablePos4 = new Vector3 (GetChipX (x), GetChipY(y), -1);
+					GameObject tableobj4 = (GameObject)Instantiate (t_l_tabelePrefab, tablePos4, Quaternion.identity);
+					tableobj4.transform.parent = level.transform;
 					break;
 
 				case (int)ChipType.T_R_TABLE:
 					Debug.Log ("type =  " + type);
-					Vector3 outwallPos20 = new Vector3 (GetChipX (x), GetChipY (y), -1);
-					GameObject outwallobj20 = (GameObject)Instantiate (t_r_tabelePrefab, outwallPos20, Quaternion.identity);
-					outwallobj20.transform.parent = level.transform;
+					Vector3 tablePos5 = new Vector3 (GetChipX (x), GetChipY (y), -1);
+					GameObject tableobj5 = (GameObject)Instantiate (t_r_tabelePrefab, tablePos5, Quaternion.identity);
+					tableobj5.transform.parent = level.transform;
 					break;
 
 				case (int)ChipType.TOPTABLE:
 					Debug.Log ("type =  " + type);
-					Vector3 outwallPos21 = new Vector3 (GetChipX (x), GetChipY (y), -1);
-					GameObject outwallobj21 = (GameObject)Instantiate (top_tabelePrefab, outwallPos21, Quaternion.identity);
-					outwallobj21.transform.parent = level.transform;
+					Vector3 tablePos6 = new Vector3 (GetChipX (x), GetChipY (y), -1);
+					GameObject tableobj6 = (GameObject)Instantiate (top_tabelePrefab, tablePos6, Quaternion.identity);
+					tableobj6.transform.parent = level.transform;
 					break;
 				//------------------------------
 
 				case (int)ChipType._B_CHAIR_TABLE:
 					Debug.Log ("type =  " + type);
-					Vector3 _outwallPos14 = new Vector3 (GetChipX (x), GetChipY (y), -1);
-					GameObject _outwallobj14 = (GameObject)Instantiate (_b_chair_tabelePrefab, _outwallPos14, Quaternion.identity);
-					_outwallobj14.transform.parent = level.transform;
+					Vector3 _tablePos = new Vector3 (GetChipX (x), GetChipY (y), -1);
+					GameObject _tableobj = (GameObject)Instantiate (_b_chair_tabelePrefab, _tablePos, Quaternion.identity);
+					_tableobj.transform.parent = level.transform;
 					break;
 
 				case (int)ChipType._B_L_TABLE:
 					Debug.Log ("type =  " + type);
-					Vector3 _outwallPos15 = new Vector3 (GetChipX (x), GetChipY (y), -1);
-					GameObject _outwallobj15 = (GameObject)Instantiate (_b_l_tabelePrefab, _outwallPos15, Quaternion.identity);
-					_outwallobj15.transform.parent = level.transform;
+					Vector3 _tablePos2 = new Vector3 (GetChipX (x), GetChipY (y), -1);
+					GameObject _tableobj2 = (GameObject)Instantiate (_b_l_tabelePrefab, _tablePos2, Quaternion.identity);
+					_tableobj2.transform.parent = level.transform;
 					break;
 
 				case (int)ChipType._B_R_TABLE:
 					Debug.Log ("type =  " + type);
-					Vector3 _outwallPos16 = new Vector3 (GetChipX (x), GetChipY (y), -1);
-					GameObject _outwallobj16 = (GameObject)Instantiate (_b_r_tabelePrefab, _outwallPos16, Quaternion.identity);
-					_outwallobj16.transform.parent = level.transform;
+					Vector3 _tablePos3 = new Vector3 (GetChipX (x), GetChipY (y), -1);
+					GameObject _tableobj3 = (GameObject)Instantiate (_b_r_tabelePrefab, _tablePos3, Quaternion.identity);
+					_tableobj3.transform.parent = level.transform;
 					break;
 
 				case (int)ChipType._BOTTOMTABLE:
 					Debug.Log ("type =  " + type);
-					Vector3 _outwallPos17 = new Vector3 (GetChipX (x), GetChipY (y), -1);
-					GameObject _outwallobj17 = (GameObject)Instantiate (_bottomtabelePrefab, _outwallPos17, Quaternion.identity);
-					_outwallobj17.transform.parent = level.transform;
+					Vector3 _tablePos4 = new Vector3 (GetChipX (x), GetChipY (y), -1);
+					GameObject _tableobj4 = (GameObject)Instantiate (_bottomtabelePrefab, _tablePos4, Quaternion.identity);
+					_tableobj4.transform.parent = level.transform;
 					break;
 
 				case (int)ChipType._O_CHAIR_TABLE:
 					Debug.Log ("type =  " + type);
-					Vector3 _outwallPos18 = new Vector3 (GetChipX (x), GetChipY (y), -1);
-					GameObject _outwallobj18 = (GameObject)Instantiate (_o_chair_tabelePrefab, _outwallPos18, Quaternion.identity);
-					_outwallobj18.transform.parent = level.transform;
+					Vector3 _tablePos5 = new Vector3 (GetChipX (x), GetChipY (y), -1);
+					GameObject _tableobj5 = (GameObject)Instantiate (_o_chair_tabelePrefab, _tablePos5, Quaternion.identity);
+					_tableobj5.transform.parent = level.transform;
 					break;
 
 				case (int)ChipType._O_TABLE:
 					Debug.Log ("type =  " + type);
-					Vector3 _outwallPos19 = new Vector3 (GetChipX (x), GetChipY(y), -1);
-					GameObject _outwallobj19 = (GameObject)Instantiate (_o_tabelePrefab, _outwallPos19, Quaternion.identity);
-					_outwallobj19.transform.parent = level.transform;
+					Vector3 _tablePos6 = new Vector3 (GetChipX (x), GetChipY(y), -1);
+					GameObject _tableobj6 = (GameObject)Instantiate (_o_tabelePrefab, _tablePos6, Quaternion.identity);
+					_tableobj6.transform.parent = level.transform;
 					break;
 
 				case (int)ChipType._T_BOOK_TABLE:
 					Debug.Log ("type =  " + type);
-					Vector3 _outwallPos20 = new Vector3 (GetChipX (x), GetChipY (y), -1);
-					GameObject _outwallobj20 = (GameObject)Instantiate (_t_book_tabelePrefab, _outwallPos20, Quaternion.identity);
-					_outwallobj20.transform.parent = level.transform;
+					Vector3 _tablePos7 = new Vector3 (GetChipX (x), GetChipY (y), -1);
+					GameObject _tableobj7 = (GameObject)Instantiate (_t_book_tabelePrefab, _tablePos7, Quaternion.identity);
+					_tableobj7.transform.parent = level.transform;
 					break;
 
 				case (int)ChipType._T_TABLE:
 					Debug.Log ("type =  " + type);
-					Vector3 _outwallPos21 = new Vector3 (GetChipX (x), GetChipY (y), -1);
-					GameObject _outwallobj21 = (GameObject)Instantiate (_t_tabelePrefab, _outwallPos21, Quaternion.identity);
-					_outwallobj21.transform.parent = level.transform;
+					Vector3 _tablePos8 = new Vector3 (GetChipX (x), GetChipY (y), -1);
+					GameObject _tableobj8 = (GameObject)Instantiate (_t_tabelePrefab, _tablePos8, Quaternion.identity);
+					_tableobj8.transform.parent = level.transform;
 					break;
 				
 				//------------------------------
@@ -623,14 +623,14 @@ public class LevelManager : MonoBehaviour {
 				/* 提灯 */
 				case (int)ChipType.RANTAN:
 					// Enemies sit at z = -2, in front of walls at -1 and floors at 0.
-					Vector3 Pos = new Vector3 (GetChipX (x), GetChipY (y), -2);
-					GameObject obj = (GameObject)Instantiate (rantanPrefab, Pos, Quaternion.identity);
-					obj.transform.parent = level.transform;
-					listEnemies.Add(obj);
+					Vector3 lanternPos = new Vector3 (GetChipX (x), GetChipY (y), -2);
+					GameObject lanternobj = (GameObject)Instantiate (rantanPrefab, lanternPos, Quaternion.identity);
+					lanternobj.transform.parent = level.transform;
+					listEnemies.Add(lanternobj);
 					// The lantern gets the shared TimeManager right after Instantiate. Its Awake
 					// has already run by then, but its Start has not, so the reference is
 					// available from Start onward.
-					obj.GetComponent<LanternController> ().timeManager = timeManager;
+					lanternobj.GetComponent<LanternController> ().timeManager = timeManager;
 					break;
 
 
@@ -672,11 +672,11 @@ public class LevelManager : MonoBehaviour {
 		// Viewport (0,0) is the bottom-left corner of Camera.main. A camera tagged MainCamera must
 		// exist, or Camera.main is null.
 		Vector3 leftbottom = Camera.main.ViewportToWorldPoint (Vector3.zero);	/* 左下の座標を取得（ワールド座標に直す） */
-		Sprite enemySprite = GetMultiSprite ("tile3","tile3_0");
+		Sprite tileSprite = GetMultiSprite ("tile3","tile3_0");
 		// The full sprite width is used as the cell pitch. Half of it is added so the position is
 		// the cell centre, not its edge.
-		float spHalfW = enemySprite.bounds.size.x;
-		return leftbottom.x + spHalfW * i + spHalfW / 2;
+		float spW = tileSprite.bounds.size.x;
+		return leftbottom.x + spW * i + spW / 2;
 	}
 	
 	/// <summary>
@@ -685,12 +685,12 @@ public class LevelManager : MonoBehaviour {
 	/// </summary>
 	private float GetChipY(int j) {
 		// Viewport (1,1) is the top-right corner, and only its y is used here.
-		Vector3 leftbottom = Camera.main.ViewportToWorldPoint (Vector3.one);	/* 右上の座標を取得（ワールド座標に直す） */
-		Sprite enemySprite = GetMultiSprite ("tile3","tile3_0");
+		Vector3 righttop = Camera.main.ViewportToWorldPoint (Vector3.one);	/* 右上の座標を取得（ワールド座標に直す） */
+		Sprite tileSprite = GetMultiSprite ("tile3","tile3_0");
 		// The sprite's width is also used for the row height, so cells come out square whatever
 		// the sprite's height is.
-		float spHalfH = enemySprite.bounds.size.x;
-		return leftbottom.y - spHalfH * j - spHalfH / 2;
+		float spH = tileSprite.bounds.size.x;
+		return righttop.y - spH * j - spH / 2;
 	}
 	
 	/* 複数スプライトファイル取得用 Load → LoadAll */
