@@ -93,8 +93,7 @@ public class LevelManager : MonoBehaviour {
 	public TimeManager timeManager;
 
 	/// <summary>
-	/// The shown code does not use this field. Every spawned tile is parented to the runtime
-	/// "level" object instead.
+	/// Not used: every spawned tile is parented to the runtime "level" object instead.
 	/// </summary>
 	public GameObject stageCellHolder;
 	// 床
@@ -166,7 +165,7 @@ public class LevelManager : MonoBehaviour {
 	public GameObject vasePrefab;
 
 	/// <summary>
-	/// The shown code does not use this field.
+	/// Not used.
 	/// </summary>
 	private GameObject gameScene;
 	/// <summary>
