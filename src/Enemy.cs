@@ -37,14 +37,14 @@ public class Enemy : MonoBehaviour
     private Animator clockAnim;
 
     /// <summary>
-    /// The default EnemyType and VASE never pursue. Every other type may pursue.
+    /// BOOK and VASE never pursue. Every other type may pursue.
     /// </summary>
     public void Init(EnemyType _eType)
     {
         eType = _eType;
         canPursue = true;
 
-        if (eType == default(EnemyType))
+        if (eType == EnemyType.BOOK)
         {
             canPursue = false;
         }
@@ -92,7 +92,7 @@ public class Enemy : MonoBehaviour
             targetPos = pursueTarget.transform.position;
             transform.position = Vector3.MoveTowards(transform.position, targetPos, MoveSpeed * Time.deltaTime);
 
-            Vector3 testVect = transform.position - targetPos;
+            Vector3 fromTarget = transform.position - targetPos;
 
             if (eType == EnemyType.CLOCK)
             {
@@ -100,7 +100,7 @@ public class Enemy : MonoBehaviour
             }
 
             // Past 10 units the chase ends, and patrol restarts anchored where the enemy stopped.
-            if (testVect.magnitude > chaseDist)
+            if (fromTarget.magnitude > chaseDist)
             {
                 eState = State.Wander;
                 anchorPoint = transform.position;
@@ -159,7 +159,7 @@ public class Enemy : MonoBehaviour
     }
 
     /// <summary>
-    /// Idle has no behaviour in Update, so the enemy stays put and ignores nothing but trigger
+    /// Idle has no behaviour in Update, so the enemy stays put and reacts only to trigger
     /// events.
     /// </summary>
     public void StopMove()
