@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// The rules the jobs rest on.
+// The rules the scenes rest on.
 public class RuleTests
 {
 	[Fact]

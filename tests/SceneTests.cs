@@ -4,8 +4,8 @@ using UnityEngine.UI;
 using Xunit;
 using static Play;
 
-// One test for each job of the game, through the scenes the start builds.
-public class JobTests
+// One test for each thing the game does, through the scenes the start builds.
+public class SceneTests
 {
 	[Fact]
 	public void Logo_FadesAfterThreeSecondsAndLoadsStart_ATapLoadsItAtOnce()
